@@ -65,6 +65,7 @@ namespace Illuminati.ClassActivity
                     view.StopLoading();
                     aux.ChamarLogin();
                     contextWebConteudoActivity.Finish();
+                    return true;
                 }
                 //cria uma dailog de carregamento
                 if (!mostrarProgresso)
