@@ -112,7 +112,7 @@ namespace Android.Content
 
         public static Intent CreateChooser(Intent target, string title) => new Intent(ActionChooser).PutExtra(ExtraIntent, target);
 
-        public override string ToString() => "Intent { " + string.Join(" ", new[] { Action, Data?.ToString(), Type, Package, Component?.Name }
+        public override string ToString() => "Intent { " + string.Join(" ", new[] { Action, Data?.ToString(), Type, Package }
             .Concat(Categories).Concat(Extras.Select(e => e.Key + "=" + (e.Value is string[] a ? string.Join(",", a) : e.Value))).Where(s => s != null)) + " }";
     }
 
