@@ -192,7 +192,7 @@ namespace Illuminati.Tests
             var entrada = new Entrada();
             Assert.False(web.WebChromeClient.OnShowFileChooser(web, entrada, null));
             Assert.Equal(Device.RequestPermissions, ParaResultado.Single().Intent.Action);
-            Device.Granted.Add(Permissao);
+            Device.GrantPermissions();
 
             Escolher(web, entrada, "Camera");
             var camera = ParaResultado.Last().Intent;

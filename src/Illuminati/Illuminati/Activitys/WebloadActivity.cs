@@ -495,7 +495,7 @@ namespace Illuminati.ClassActivity
                 //caso dar permissão passa no arquivo pdf do aruqivo download caso não fique em tela branca
                 //case 0: se for deixa padrão pq no no camera é case 0 também
                 case 0:
-                    if (grantResults.Length > 0 && grantResults[0] == Permission.Granted)
+                    if (grantResults.Length > 0 && grantResults[0] == Permission.Granted && permissions.Length > 1)
                     {
                         auxLib.ChamarPDF(permissions[1]);
                     }
