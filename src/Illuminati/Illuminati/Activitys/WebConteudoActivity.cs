@@ -145,7 +145,7 @@ namespace Illuminati.ClassActivity
                     if (checkSelfPermission.ToString() == "Denied")
                     {
                         //mostra um Pop-up para o Usuario dar a permissão de escritas
-                        ActivityCompat.RequestPermissions((Activity)contextWebConteudoActivity, new String[] { Android.Manifest.Permission.WriteExternalStorage , url }, 0);
+                        ActivityCompat.RequestPermissions(contextWebConteudoActivity, new String[] { Android.Manifest.Permission.WriteExternalStorage , url }, 0);
                         return;
                     }
                     auxLib.ChamarPDF(url);

@@ -314,7 +314,7 @@ namespace Illuminati.ClassActivity
                     if (checkSelfPermission.ToString() == "Denied")
                     {
                         //mostra um Pop-up para o Usuario dar a permissão de escritas
-                        ActivityCompat.RequestPermissions((Activity)contextWebLoadActivity, new String[] { Android.Manifest.Permission.WriteExternalStorage, url }, 0);
+                        ActivityCompat.RequestPermissions(contextWebLoadActivity, new String[] { Android.Manifest.Permission.WriteExternalStorage, url }, 0);
                     }
 
                     auxLib.startDownload(url);
@@ -353,7 +353,7 @@ namespace Illuminati.ClassActivity
                     if (checkSelfPermission.ToString() == "Denied")
                     {
                         //mostra um Pop-up para o Usuario dar a permissão de escritas
-                        ActivityCompat.RequestPermissions((Activity)contextWebLoadActivity, new String[] { Android.Manifest.Permission.WriteExternalStorage, url }, 0);
+                        ActivityCompat.RequestPermissions(contextWebLoadActivity, new String[] { Android.Manifest.Permission.WriteExternalStorage, url }, 0);
                     }
 
                     auxLib.ChamarPDF(url);
