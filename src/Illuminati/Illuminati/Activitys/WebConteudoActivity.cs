@@ -218,9 +218,7 @@ namespace Illuminati.ClassActivity
         //pede permissão do celular
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)
         {
-            Auxiliar aux = new Auxiliar(this);
             AuxiliarLib auxLib = new AuxiliarLib(this);
-            Permission checkSelfPermissionCamera = ContextCompat.CheckSelfPermission(this, Android.Manifest.Permission.WriteExternalStorage);
             switch (requestCode)
             {
                 case 0:

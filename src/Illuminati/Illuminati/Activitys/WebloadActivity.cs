@@ -327,7 +327,7 @@ namespace Illuminati.ClassActivity
                         var db = new Database();
                         db.CriarDatabase("Autologin" + contextWebLoadActivity.GetString(Resource.String.Banco));
                         var mainLib = new MainLib(contextWebLoadActivity, contextWebLoadActivity);
-                        var teste = mainLib.InativarNIU(contextWebLoadActivity.GetString(Resource.String.Banco));
+                        mainLib.InativarNIU(contextWebLoadActivity.GetString(Resource.String.Banco));
                         db.DeletarTodos();
                     }
                     aux.CriarLoad(null, false);
@@ -457,8 +457,7 @@ namespace Illuminati.ClassActivity
                         for (int i = 0; i < count; i++)
                         {
                             var item = data.ClipData.GetItemAt(i);
-                            Android.Net.Uri y = item.Uri;
-                            result[i] = y;
+                            result[i] = item.Uri;
                         }
                     }
                     else if (data.Data == null && f != null)
@@ -487,9 +486,7 @@ namespace Illuminati.ClassActivity
         //pede permissão do celular
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)
         {
-            Auxiliar aux = new Auxiliar(this);
             AuxiliarLib auxLib = new AuxiliarLib(this);
-            Permission checkSelfPermissionCamera = ContextCompat.CheckSelfPermission(this, "android.permission.WRITE_EXTERNAL_STORAGE");
             switch (requestCode)
             {
                 //caso dar permissão passa no arquivo pdf do aruqivo download caso não fique em tela branca
