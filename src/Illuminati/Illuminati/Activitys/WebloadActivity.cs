@@ -47,13 +47,13 @@ namespace Illuminati.ClassActivity
 
             public override bool OnShowFileChooser(WebView webView, IValueCallback filePathCallback, WebChromeClient.FileChooserParams fileChooserParams)
             {
-                Permission checkSelfPermissionCamera = ContextCompat.CheckSelfPermission(WebViewActivity, "android.permission.WRITE_EXTERNAL_STORAGE");
-                if (checkSelfPermissionCamera.ToString() == "Denied")
+                Permission checkSelfPermission = ContextCompat.CheckSelfPermission(WebViewActivity, Android.Manifest.Permission.WriteExternalStorage);
+                if (checkSelfPermission.ToString() == "Denied")
                 {
                     //mostra um Pop-up para o Usuario dar a permissão de escritas
                     ActivityCompat.RequestPermissions(WebViewActivity, new String[] { Android.Manifest.Permission.WriteExternalStorage }, 0);
                 }
-                if (checkSelfPermissionCamera.ToString() == "Denied")
+                if (checkSelfPermission.ToString() == "Denied")
                 {
                     return false;
                 }
